@@ -1,0 +1,23 @@
+using UnityEngine;
+using System;
+
+public class GameNotificationPlayerLapsingPrimary : GameNotificationBase
+{
+    public override NotificationType NotificationType {
+        // Reports the Secondary type although the class is Primary; scheduling and tie-breaking
+        // use this returned value.
+        get { return NotificationType.PlayerLapsingSecondary; }
+    }
+
+    public override bool Schedulable {
+        get { return true; }
+    }
+
+    public override DateTime OriginalFireTime {
+        get { return DateTime.Now.AddDays(m_days); }
+    }
+
+    #region SERIALIZED_DATA
+    [SerializeField] private double m_days = 0.0;
+    #endregion
+}
