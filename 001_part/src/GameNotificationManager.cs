@@ -30,20 +30,18 @@ public class GameNotificationManager : MonoBehaviourSingleton<GameNotificationMa
 
         bool fire_times_changed;
         do {
-            // Groups by day of month only, so the same day number in different months shares one
-            // bucket.
-            Dictionary<int, List<GameNotificationBase>> notifications_by_day = new Dictionary<int, List<GameNotificationBase>>();
+            Dictionary<DateTime, List<GameNotificationBase>> notifications_by_day = new Dictionary<DateTime, List<GameNotificationBase>>();
             foreach (GameNotificationBase notification in schedulable_notifications) {
-                if (notifications_by_day.ContainsKey(notification.FireTime.Day) == false) {
-                    notifications_by_day[notification.FireTime.Day] = new List<GameNotificationBase>();
+                if (notifications_by_day.ContainsKey(notification.FireTime.Date) == false) {
+                    notifications_by_day[notification.FireTime.Date] = new List<GameNotificationBase>();
                 }
                 
-                notifications_by_day[notification.FireTime.Day].Add(notification);
+                notifications_by_day[notification.FireTime.Date].Add(notification);
             }
 
             fire_times_changed = false;
             bool notifications_moved = false;
-            List<int> days = null;
+            List<DateTime> days = null;
             // Repeats while overflow created a new day bucket, because that bucket is missing from
             // this pass's day list.
             do {
@@ -55,16 +53,16 @@ public class GameNotificationManager : MonoBehaviourSingleton<GameNotificationMa
                     notifications.Sort((x,y) => x.FireTime.CompareTo(y.FireTime));
                     int count = notifications.Count;
                     // A reminder already opened today counts toward the daily limit.
-                    if (last_notification_time.Year > 1 && last_notification_time.Day == days[i]) {
+                    if (last_notification_time.Year > 1 && last_notification_time.Date == days[i]) {
                         ++count;
                     }
 
                     if (count > ABVariables.NOTIFICATIONS_MAX_PER_DAY.Value) {
                         // Moves the latest reminders past the limit to the next day at the end of
                         // night hours, keeping the earliest ones.
-                        for (int j=notifications.Count - 1; j >= ABVariables.NOTIFICATIONS_MAX_PER_DAY.Value; --j) {
+                        for (int j=notifications.Count - 1, kept = notifications.Count + ABVariables.NOTIFICATIONS_MAX_PER_DAY.Value - count; j >= kept; --j) {
                             DateTime next_day = notifications[j].FireTime.AddDays(1.0);
-                            int day = next_day.Day;
+                            DateTime day = next_day.Date;
                             if (notifications_by_day.ContainsKey(day) == false) {
                                 notifications_by_day[day] = new List<GameNotificationBase>();
                                 notifications_moved = true;
@@ -80,11 +78,11 @@ public class GameNotificationManager : MonoBehaviourSingleton<GameNotificationMa
             } while (notifications_moved);
 
             bool contained_conflicting_fire_times;
-            List<int> sorted_days = notifications_by_day.Keys.ToList();
+            List<DateTime> sorted_days = notifications_by_day.Keys.ToList();
             sorted_days.Sort((x,y) => x.CompareTo(y));
             do {
                 contained_conflicting_fire_times = false;
-                foreach (int day in sorted_days) {
+                foreach (DateTime day in sorted_days) {
                     List<GameNotificationBase> notifications = notifications_by_day[day];
                     notifications.Sort((x,y) => x.FireTime.CompareTo(y.FireTime));
 
@@ -122,7 +120,7 @@ public class GameNotificationManager : MonoBehaviourSingleton<GameNotificationMa
                 }
             } while (contained_conflicting_fire_times);
 
-            foreach (int day in sorted_days) {
+            foreach (DateTime day in sorted_days) {
                 List<GameNotificationBase> notifications = notifications_by_day[day];
                 foreach (GameNotificationBase notification in notifications) {
                     // Moving out of night hours can break spacing or limits, so the whole schedule

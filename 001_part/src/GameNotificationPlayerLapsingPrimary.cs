@@ -4,9 +4,7 @@ using System;
 public class GameNotificationPlayerLapsingPrimary : GameNotificationBase
 {
     public override NotificationType NotificationType {
-        // Reports the Secondary type although the class is Primary; scheduling and tie-breaking
-        // use this returned value.
-        get { return NotificationType.PlayerLapsingSecondary; }
+        get { return NotificationType.PlayerLapsingPrimary; }
     }
 
     public override bool Schedulable {

@@ -4,9 +4,7 @@ using System;
 public class GameNotificationPlayerLapsingSecondary : GameNotificationBase
 {
     public override NotificationType NotificationType {
-        // Reports the Primary type although the class is Secondary; scheduling and tie-breaking
-        // use this returned value.
-        get { return NotificationType.PlayerLapsingPrimary; }
+        get { return NotificationType.PlayerLapsingSecondary; }
     }
 
     public override bool Schedulable {
