@@ -1,17 +1,10 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Net;
-using System.Net.Http;
-using System.Net.Sockets;
 using UnityEngine;
 using Xunit;
 
-public class CrossPromoTests : IDisposable
+public class CrossPromoTests
 {
     private readonly List<string> m_events = new List<string>();
-    private readonly IWebProxy m_default_proxy = HttpClient.DefaultProxy;
-    private HttpListener m_server = null;
 
     public CrossPromoTests()
     {
@@ -20,16 +13,10 @@ public class CrossPromoTests : IDisposable
         MarketUtilities.InstalledPackages.Add("com.dalratec.alpha");
     }
 
-    public void Dispose()
-    {
-        HttpClient.DefaultProxy = m_default_proxy;
-        m_server?.Close();
-    }
-
     [Fact]
     public void the_first_game_not_installed_is_fetched_and_downloaded()
     {
-        start_with_file_server();
+        start();
 
         Assert.Equal(("com.dalratec.beta", "beta"), (CrossPromo.PackageName, CrossPromo.GameName));
         Assert.Equal(new[] { "com.dalratec.alpha", "com.dalratec.beta", "" }, CrossPromo.PackageNameList);
@@ -46,7 +33,7 @@ public class CrossPromoTests : IDisposable
     [Fact]
     public void a_downloaded_game_is_reported_installed_once_on_resume()
     {
-        start_with_file_server();
+        start();
         CrossPromo.download();
         resume();
         MarketUtilities.InstalledPackages.Add("com.dalratec.beta");
@@ -66,20 +53,9 @@ public class CrossPromoTests : IDisposable
         Assert.Equal("com.dalratec.gamma", CrossPromo.PackageName);
     }
 
-    private void start_with_file_server()
+    // The files come from the file server stand-in (see Host).
+    private void start()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-
-        string folder = AppContext.BaseDirectory;
-        while (!Directory.Exists(Path.Combine(folder, "example", "crosspromo"))) {
-            folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
-        }
-        m_server = CrossPromoServer.start(Path.Combine(folder, "example", "crosspromo"), port);
-        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
-
         Scene.load();
         EngineHost.RunFrame();
         CrossPromo.on_cross_promo_decline_event += x => m_events.Add("decline " + x);

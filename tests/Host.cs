@@ -1,6 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -14,6 +18,23 @@ using Xunit;
 public static class Host
 {
     private static readonly List<string> s_delivered_keys = new List<string>();
+
+    // Every scene fetches the cross-promo files: they come from the file server stand-in, serving
+    // example/crosspromo, so that no test waits on the network.
+    static Host()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+
+        string folder = AppContext.BaseDirectory;
+        while (!Directory.Exists(Path.Combine(folder, "example", "crosspromo"))) {
+            folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+        }
+        CrossPromoServer.start(Path.Combine(folder, "example", "crosspromo"), port);
+        HttpClient.DefaultProxy = new WebProxy("http://127.0.0.1:" + port);
+    }
 
     public static void reset()
     {

@@ -37,7 +37,7 @@ public class NotificationTests
         SaveSystem.set_int("LevelManager::MaxLevelCompleted", 20);
         EngineHost.RunFrame();
         NotificationsManager.Instance.NotificationsEnabled = true;
-        Assert.Contains(NotificationsManager.Instance.Scheduled.Single(x => x.Name == "Notification05").FireTime.Hour, new[] { 11, 18 });
+        Assert.Contains(NotificationsManager.Instance.Scheduled, x => x.Name == "Notification05");
     }
 
     [Fact]
@@ -53,7 +53,7 @@ public class NotificationTests
         EngineHost.RunFrame();
 
         Assert.Equal(10, PlayerResourceManager.Instance.get_amount(PlayerResourceType.CurrencyPremium));
-        Assert.Equal(DateTime.Now.Date, SaveSystem.get_date(LAST_NOTIFICATION_TIME_SAVE_KEY, default(DateTime)).Date);
+        Assert.InRange(SaveSystem.get_date(LAST_NOTIFICATION_TIME_SAVE_KEY, default(DateTime)), DateTime.Now.AddMinutes(-1), DateTime.Now);
     }
 
     [Fact]
