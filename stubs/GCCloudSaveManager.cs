@@ -1,5 +1,6 @@
 // Stand-in for the cloud-save server: keeps the posted save states in memory, per user id, and
-// answers at once through the events the real service raises.
+// answers at once through the events the real service raises. Only a test sets PostError, to
+// fail the posts as a network error does.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -21,12 +22,18 @@ public static class GCCloudSaveManager
     public static event Action<string, int, string> OnSaveStateLoadSuccessEvent = null;
     public static event Action<string> OnSaveStateLoadFailedEvent = null;
 
+    public static string PostError = null;
+
     // Oldest first.
     private static readonly List<SaveState> s_posted_states = new List<SaveState>();
     private static List<SaveState> s_header = new List<SaveState>();
 
     public static void post_state(string id, string type, string data)
     {
+        if (PostError != null) {
+            OnSaveStatePostFailedEvent?.Invoke(PostError);
+            return;
+        }
         s_posted_states.Add(new SaveState { Id = id, Type = type, EpochDate = (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds(), Data = data });
         OnSaveStatePostSuccessEvent?.Invoke();
     }

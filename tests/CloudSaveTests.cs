@@ -89,6 +89,21 @@ public class CloudSaveTests
     }
 
     [Fact]
+    public void a_failed_post_keeps_the_purchases_for_the_next_restore()
+    {
+        SaveSystem.set_int(PROGRESS_SAVE_KEY, 5);
+        login("frank");
+        grant_gems(7, PlayerResourceSource.IAP);
+        GCCloudSaveManager.PostError = "network error";
+        BoACloudSaveManager.post();
+        GCCloudSaveManager.PostError = null;
+        login("frank");
+
+        Assert.Equal(7, PlayerResourceManager.Instance.get_amount(PlayerResourceType.CurrencyPremium));
+        Assert.Equal(0, SaveSystem.get_int(UNSYNCED_GEMS_SAVE_KEY));
+    }
+
+    [Fact]
     public void only_bytes_of_a_state_load()
     {
         Dictionary<string, int> ints = null;

@@ -58,6 +58,7 @@ public static class Host
         GCStoreManager.PaidProducts.Clear();
         GCStoreManager.OwnedProducts.Clear();
         MarketUtilities.InstalledPackages.Clear();
+        GCCloudSaveManager.PostError = null;
         GCFacebookManager.Instance.logout();
         NotificationsManager.Instance.NotificationsEnabled = false;
     }

@@ -152,7 +152,6 @@ public static class BoACloudSaveManager
 		{
 			string resource_key = string.Format(PLAYER_RESOURCE_SAVE_KEY, resource);
 			int_dictionary[resource_key] = PlayerResourceManager.Instance.get_amount(resource);
-			SaveSystem.set_int(string.Format(UNSYNCED_PURCHASES_SAVE_KEY, resource), 0);
 		}
 
 		return SaveStateExporter.build_serialized_bytes(int_dictionary, float_dictionary, string_dictionary);
@@ -284,6 +283,11 @@ public static class BoACloudSaveManager
 		LastPostedFacebookId = s_pending_facebook_id;
 		s_cloud_progression_index = s_pending_progression_index;
 		reset_pending();
+
+		foreach (PlayerResourceType resource in CLOUD_SAVED_PLAYER_RESOURCES)
+		{
+			SaveSystem.set_int(string.Format(UNSYNCED_PURCHASES_SAVE_KEY, resource), 0);
+		}
 	}
 
 	private static void on_save_state_post_failed_listener(string error)

@@ -242,6 +242,11 @@ public static class CrossPromo
 		
 		yield return www;
 		
+		if (!string.IsNullOrEmpty(www.error))
+		{
+			yield break;
+		}
+		
 		MarketURL = www.text;
 		
 		if (MarketURL.Contains("{0}"))
