@@ -16,6 +16,6 @@ public abstract class SaleCurrencyPremiumBase
             return false;
         }
 
-        return MonoBehaviourSingleton<LevelManager>.Instance.CurrentProgressionIndex >= ABVariables.GEM_SALE_RPI.Value && DateTime.UtcNow < end_date;
+        return LevelManager.Instance.CurrentProgressionIndex >= ABVariables.GEM_SALE_RPI.Value && DateTime.UtcNow < end_date;
     }
 }
