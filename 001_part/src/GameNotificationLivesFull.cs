@@ -9,11 +9,11 @@ public class GameNotificationLivesFull : GameNotificationBase
 
     public override bool Schedulable {
         // Skipped while lives are already at their cap, since there is nothing left to refill.
-        get { return !MonoBehaviourSingleton<PlayerResourceManager>.Instance.is_amount_maxed(PlayerResourceType.Lives); }
+        get { return !PlayerResourceManager.Instance.is_amount_maxed(PlayerResourceType.Lives); }
     }
 
     public override DateTime OriginalFireTime {
         // Read fresh on each access, so it moves with the current refill countdown.
-        get { return DateTime.Now.AddSeconds(MonoBehaviourSingleton<PlayerResourceManager>.Instance.SecondsUntilLivesFull); }
+        get { return DateTime.Now.AddSeconds(PlayerResourceManager.Instance.SecondsUntilLivesFull); }
     }
 }

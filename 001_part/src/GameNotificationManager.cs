@@ -190,7 +190,7 @@ public class GameNotificationManager : MonoBehaviourSingleton<GameNotificationMa
         yield return new WaitForFixedUpdate();
 
         foreach (KeyValuePair<PlayerResourceType, int> reward_kvp in m_rewards_earned) {
-            MonoBehaviourSingleton<PlayerResourceManager>.Instance.add_amount(reward_kvp.Key, reward_kvp.Value, PlayerResourceSource.Notifications);
+            PlayerResourceManager.Instance.add_amount(reward_kvp.Key, reward_kvp.Value, PlayerResourceSource.Notifications);
         }
 
         m_rewards_earned.Clear();
@@ -220,7 +220,7 @@ public class GameNotificationManager : MonoBehaviourSingleton<GameNotificationMa
 
     private void Awake()
     {
-        MonoBehaviourSingleton<GameNotificationManager>.Instance = this;
+        Instance = this;
 
         // Reminders are taken from child components, so each must sit under this object.
         m_notifications = new List<GameNotificationBase>(GetComponentsInChildren<GameNotificationBase>());

@@ -26,7 +26,7 @@ public class IAPOfferActionCurrencyPremium : IAPOfferActionConsumable
             return;
         }
 
-        MonoBehaviourSingleton<PlayerResourceManager>.Instance.add_amount(PlayerResourceType.CurrencyPremium, m_amount, PlayerResourceSource.IAP);
+        PlayerResourceManager.Instance.add_amount(PlayerResourceType.CurrencyPremium, m_amount, PlayerResourceSource.IAP);
     }
 
     public override int get_num_consumables()

@@ -13,25 +13,25 @@ public class IAPOfferActionLivesMax : IAPOfferActionEntitlement
     {
         // The new cap is twice the A/B-tuned base, e.g. a base of 5 gives a cap of 10.
         int max = ABVariables.PLAYER_RESOURCE_LIVES_MAX.Value * 2;
-        MonoBehaviourSingleton<PlayerResourceManager>.Instance.set_amount_max(PlayerResourceType.Lives, max, PlayerResourceSource.IAP);
+        PlayerResourceManager.Instance.set_amount_max(PlayerResourceType.Lives, max, PlayerResourceSource.IAP);
         // Raises the cap before adding lives, so the lives added can fill up to the new cap.
-        MonoBehaviourSingleton<PlayerResourceManager>.Instance.add_amount(PlayerResourceType.Lives, max, PlayerResourceSource.IAP);
+        PlayerResourceManager.Instance.add_amount(PlayerResourceType.Lives, max, PlayerResourceSource.IAP);
     }
 
     public override bool unlock_from_update()
     {
         // Returns early once the purchase flag is set, so the cap raise and event below don't
         // repeat on each update.
-        if (MonoBehaviourSingleton<ProductManager>.Instance.HasPurchasedMaxLivesIAP) {
+        if (ProductManager.Instance.HasPurchasedMaxLivesIAP) {
             return true;
         }
 
         int max = ABVariables.PLAYER_RESOURCE_LIVES_MAX.Value * 2;
         // Only raises the cap and refills when the current cap is below double, so a player
         // already at the doubled cap gets no extra lives.
-        if (MonoBehaviourSingleton<PlayerResourceManager>.Instance.get_amount_max(PlayerResourceType.Lives) < max) {
-            MonoBehaviourSingleton<PlayerResourceManager>.Instance.set_amount_max(PlayerResourceType.Lives, max, PlayerResourceSource.IAPEntitlement);
-            MonoBehaviourSingleton<PlayerResourceManager>.Instance.add_amount(PlayerResourceType.Lives, max, PlayerResourceSource.IAPEntitlement);
+        if (PlayerResourceManager.Instance.get_amount_max(PlayerResourceType.Lives) < max) {
+            PlayerResourceManager.Instance.set_amount_max(PlayerResourceType.Lives, max, PlayerResourceSource.IAPEntitlement);
+            PlayerResourceManager.Instance.add_amount(PlayerResourceType.Lives, max, PlayerResourceSource.IAPEntitlement);
         }
 
         if (on_unlock_from_update_event != null) {
@@ -48,6 +48,6 @@ public class IAPOfferActionLivesMax : IAPOfferActionEntitlement
 
     protected override bool is_entitlement_unlocked()
     {
-        return MonoBehaviourSingleton<ProductManager>.Instance.HasPurchasedMaxLivesIAP;
+        return ProductManager.Instance.HasPurchasedMaxLivesIAP;
     }
 }

@@ -39,13 +39,13 @@ public class NotificationMessenger : Notification
 
     public override void process_notification(Hashtable custom_data)
     {
-        MonoBehaviourSingleton<GameNotificationManager>.Instance.process_notification(m_notification_type, custom_data);
+        GameNotificationManager.Instance.process_notification(m_notification_type, custom_data);
     }
 
     private GameNotificationBase GameNotification {
         // Each read recomputes fire times, and the once-per-frame guard keeps repeated reads in
         // one frame cheap.
-        get { return MonoBehaviourSingleton<GameNotificationManager>.Instance.get_notification(m_notification_type, true); }
+        get { return GameNotificationManager.Instance.get_notification(m_notification_type, true); }
     }
 
     #region SERIALIZED_DATA
