@@ -63,14 +63,14 @@ public static class BoACloudSaveManager
 
 	public static void setup()
 	{
-		GCCloudSaveManager.OnSaveStatePostSuccessEvent += new Action(on_save_state_post_success_listener);
-		GCCloudSaveManager.OnSaveStatePostFailedEvent += new Action<string>(on_save_state_post_failed_listener);
-		GCCloudSaveManager.OnHeaderInfoLoadSuccessEvent += new Action(on_header_info_load_success_listener);
-		GCCloudSaveManager.OnHeaderInfoLoadFailedEvent += new Action<string>(on_header_info_load_failed_listener);
-		GCCloudSaveManager.OnSaveStateLoadSuccessEvent += new Action<string, int, string>(on_save_state_load_success_listener);
-		GCCloudSaveManager.OnSaveStateLoadFailedEvent += new Action<string>(on_save_state_load_failed_listener);
-		GCFacebookManager.on_login_complete_event += new Action(on_login_complete_listener);
-		PlayerResource.on_resource_changed_event += new Action<PlayerResourceType, int, int, PlayerResourceSource>(on_resource_changed_event);
+		GCCloudSaveManager.OnSaveStatePostSuccessEvent += on_save_state_post_success_listener;
+		GCCloudSaveManager.OnSaveStatePostFailedEvent += on_save_state_post_failed_listener;
+		GCCloudSaveManager.OnHeaderInfoLoadSuccessEvent += on_header_info_load_success_listener;
+		GCCloudSaveManager.OnHeaderInfoLoadFailedEvent += on_header_info_load_failed_listener;
+		GCCloudSaveManager.OnSaveStateLoadSuccessEvent += on_save_state_load_success_listener;
+		GCCloudSaveManager.OnSaveStateLoadFailedEvent += on_save_state_load_failed_listener;
+		GCFacebookManager.on_login_complete_event += on_login_complete_listener;
+		PlayerResource.on_resource_changed_event += on_resource_changed_listener;
 	}
 
 	public static void post()
@@ -262,7 +262,7 @@ public static class BoACloudSaveManager
 		GCCloudSaveManager.load_header(GCFacebookManager.Instance.CurrentUser.Id, GCFacebookManager.Instance.CurrentUser.SecondaryIds);
 	}
 
-	private static void on_resource_changed_event(PlayerResourceType resource, int new_amount, int delta, PlayerResourceSource source)
+	private static void on_resource_changed_listener(PlayerResourceType resource, int new_amount, int delta, PlayerResourceSource source)
 	{
 		if (!CLOUD_SAVED_PLAYER_RESOURCES.Contains(resource))
 		{

@@ -74,7 +74,7 @@ public static class CrossPromo
 		fetch_game_name();
 		fetch_data_from_urls();
 		
-		SessionManager.OnApplicationResumeEvent += new Action<bool>(on_application_resume_listener);
+		SessionManager.OnApplicationResumeEvent += on_application_resume_listener;
 	}
     
 	public static void decline()
