@@ -16,7 +16,7 @@ public class GameNotificationSale : GameNotificationBase
         /// </summary>
         public int Weight {
             get {
-                DateTime future_date = DateTime.Now.Add(TimeSpan.FromDays((double)Days)).ToLocalTime();
+                DateTime future_date = DateTime.Now.Add(TimeSpan.FromDays(Days)).ToLocalTime();
                 if (future_date.DayOfWeek == DayOfWeek.Saturday || future_date.DayOfWeek == DayOfWeek.Sunday) {
                     return Mathf.CeilToInt(m_weight * m_weekend_weight_multiplier);
                 }
@@ -44,7 +44,7 @@ public class GameNotificationSale : GameNotificationBase
     public override DateTime OriginalFireTime {
         get {
             // Picks a day offset at random by weight, so each read can yield a different day.
-            DateTime future_date = DateTime.Now.Add(TimeSpan.FromDays((double)WeightedObjectHelper.get_random_object(m_fire_time_data).Days)).ToLocalTime();
+            DateTime future_date = DateTime.Now.Add(TimeSpan.FromDays(WeightedObjectHelper.get_random_object(m_fire_time_data).Days)).ToLocalTime();
             // The fire hour depends on whether the chosen day falls on a weekend.
             int hour = future_date.DayOfWeek == DayOfWeek.Saturday || future_date.DayOfWeek == DayOfWeek.Sunday ? m_fire_time_weekend_hour : m_fire_time_weekday_hour;
             return new DateTime(future_date.Year, future_date.Month, future_date.Day, hour, 0, 0, 0, future_date.Kind);
