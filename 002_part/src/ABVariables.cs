@@ -286,11 +286,11 @@ public class ABVariables
 	/// </summary>
 	public static float get_ball_speed_min(string kingdom_type)
 	{
-		foreach (ABVariableFloat abvariableFloat in ABVariables.BALL_SPEED_MIN)
+		foreach (ABVariableFloat variable in BALL_SPEED_MIN)
 		{
-			if (abvariableFloat.Name.Contains(kingdom_type))
+			if (variable.Name.Contains(kingdom_type))
 			{
-				return abvariableFloat.Value;
+				return variable.Value;
 			}
 		}
 		// Reached only when no key matches. This repeats the per-world default of 6.5, so change
@@ -300,11 +300,11 @@ public class ABVariables
 
 	public static float get_ball_speed_max(string kingdom_type)
 	{
-		foreach (ABVariableFloat abvariableFloat in ABVariables.BALL_SPEED_MAX)
+		foreach (ABVariableFloat variable in BALL_SPEED_MAX)
 		{
-			if (abvariableFloat.Name.Contains(kingdom_type))
+			if (variable.Name.Contains(kingdom_type))
 			{
-				return abvariableFloat.Value;
+				return variable.Value;
 			}
 		}
 		// Same rule as the minimum lookup. This fallback repeats the table default of 19.
@@ -313,11 +313,11 @@ public class ABVariables
 
 	public static float get_ball_speed_timer_easy(string kingdom_type)
 	{
-		foreach (ABVariableFloat abvariableFloat in ABVariables.BALL_SPEED_TIMER_EASY)
+		foreach (ABVariableFloat variable in BALL_SPEED_TIMER_EASY)
 		{
-			if (abvariableFloat.Name.Contains(kingdom_type))
+			if (variable.Name.Contains(kingdom_type))
 			{
-				return abvariableFloat.Value;
+				return variable.Value;
 			}
 		}
 		// Same rule as the minimum lookup. This fallback repeats the table default of 110.
@@ -326,11 +326,11 @@ public class ABVariables
 
 	public static float get_ball_speed_timer_hard(string kingdom_type)
 	{
-		foreach (ABVariableFloat abvariableFloat in ABVariables.BALL_SPEED_TIMER_HARD)
+		foreach (ABVariableFloat variable in BALL_SPEED_TIMER_HARD)
 		{
-			if (abvariableFloat.Name.Contains(kingdom_type))
+			if (variable.Name.Contains(kingdom_type))
 			{
-				return abvariableFloat.Value;
+				return variable.Value;
 			}
 		}
 		// Same rule as the minimum lookup. This fallback repeats the table default of 75.
@@ -361,11 +361,11 @@ public class ABVariables
 	/// </summary>
 	public static int get_object_vitality(string type)
 	{
-		foreach (ABVariableInt abvariableInt in ABVariables.OBJECT_VITALITY)
+		foreach (ABVariableInt variable in OBJECT_VITALITY)
 		{
-			if (abvariableInt.Name.Contains(type))
+			if (variable.Name.Contains(type))
 			{
-				return abvariableInt.Value;
+				return variable.Value;
 			}
 		}
 		return -1;
@@ -488,12 +488,12 @@ public class ABVariables
 	/// </summary>
 	public static bool get_bool(string name, bool? on_fail_value = null)
 	{
-		ABVariableBool abvariableBool = ABVariableBase.find(name) as ABVariableBool;
-		if (abvariableBool == null)
+		ABVariableBool variable = ABVariableBase.find(name) as ABVariableBool;
+		if (variable == null)
 		{
 			return on_fail_value.GetValueOrDefault();
 		}
-		return abvariableBool.Value;
+		return variable.Value;
 	}
 
 	/// <summary>
@@ -502,12 +502,12 @@ public class ABVariables
 	/// </summary>
 	public static int get_int(string name, int? on_fail_value = null)
 	{
-		ABVariableInt abvariableInt = ABVariableBase.find(name) as ABVariableInt;
-		if (abvariableInt == null)
+		ABVariableInt variable = ABVariableBase.find(name) as ABVariableInt;
+		if (variable == null)
 		{
 			return on_fail_value.GetValueOrDefault();
 		}
-		return abvariableInt.Value;
+		return variable.Value;
 	}
 
 	/// <summary>
@@ -515,12 +515,12 @@ public class ABVariables
 	/// </summary>
 	public static float get_float(string name, float? on_fail_value = null)
 	{
-		ABVariableFloat abvariableFloat = ABVariableBase.find(name) as ABVariableFloat;
-		if (abvariableFloat == null)
+		ABVariableFloat variable = ABVariableBase.find(name) as ABVariableFloat;
+		if (variable == null)
 		{
 			return on_fail_value.GetValueOrDefault();
 		}
-		return abvariableFloat.Value;
+		return variable.Value;
 	}
 
 	/// <summary>
@@ -529,11 +529,11 @@ public class ABVariables
 	/// </summary>
 	public static string get_string(string name, string on_fail_value = null)
 	{
-		ABVariableString abvariableString = ABVariableBase.find(name) as ABVariableString;
-		if (abvariableString == null)
+		ABVariableString variable = ABVariableBase.find(name) as ABVariableString;
+		if (variable == null)
 		{
 			return on_fail_value;
 		}
-		return abvariableString.Value;
+		return variable.Value;
 	}
 }
